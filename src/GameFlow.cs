@@ -91,14 +91,16 @@ public class GameFlow : StateMachine
 			// Once timeScale reaches 0 nothing more is done here until every request is removed.
 			if (Time.timeScale > 0.0f)
 			{
-				bool imm = true;
+				bool imm = false;
 				foreach (KeyValuePair<Object, PauseRequest> pair in m_PauseRequests)
 				{
 					// If just one wants an immediate pause
 					imm |= pair.Value.immediate;
 				}
-				// Decelerate unless at least one requests immediate pause
-				SetTimeScale(imm ? 0.0f : Time.timeScale - 0.2f, IsPauseTextRequested());
+				// Decelerate unless at least one requests immediate pause. Steps of 0.2 leave a
+				// rounding error above 0, so less than half a step left counts as stopped.
+				float slowed = Time.timeScale - 0.2f;
+				SetTimeScale((imm || slowed < 0.1f) ? 0.0f : slowed, IsPauseTextRequested());
 			}
 		}
 		else if (Time.timeScale < 1.0f)

@@ -14,4 +14,12 @@ public class UILogGameEventOnClick : MonoBehaviour
 	{
 		GameFlow.instance.LogGameEvent(m_GameEvent);
 	} // End OnClick
+	
+	/// <summary>
+	/// StateInGarage sends OnUse to the garage button the player taps; it logs the same event.
+	/// </summary>
+	private void OnUse()
+	{
+		OnClick();
+	} // End OnUse
 } // End class
