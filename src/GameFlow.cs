@@ -141,9 +141,6 @@ public class GameFlow : StateMachine
 	protected override void Update()
 	{
 		base.Update();
-		// Runs every frame so the paused text and volume follow state changes made by other
-		// scripts.
-		UpdatePauseTextState();
 	}
 	
 	/// Update pause text state
