@@ -66,7 +66,7 @@ public class Commands
 	}
 	
 	/// The active object of that name
-	static GameObject Find(string name)
+	public static GameObject Find(string name)
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			if (t.gameObject.name == name)
