@@ -17,7 +17,7 @@ public class Scene
 	public Transformer m_Transformer;
 	public MeteorGame m_Game;
 	public HelpText m_HelpText;
-	public GameObject m_Templates;
+	private GameObject m_Templates;
 	
 	public Scene(RuntimePlatform platform, int seed = 1)
 	{

@@ -137,12 +137,6 @@ public class GameFlow : StateMachine
 		return vol;
 	}
 	
-	/// Update function
-	protected override void Update()
-	{
-		base.Update();
-	}
-	
 	/// Update pause text state
 	void UpdatePauseTextState()
 	{
