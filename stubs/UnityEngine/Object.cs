@@ -147,12 +147,18 @@ namespace UnityEngine
 		/// Calls methodName on every behaviour of this object that has it; logs an error when none has.
 		public void SendMessage(string methodName, object value = null)
 		{
+			if (!Receive(methodName, value))
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		/// Calls methodName on every behaviour of this object that has it; false when none has.
+		internal bool Receive(string methodName, object value)
+		{
 			bool received = false;
 			foreach (Component c in m_Components.ToArray())
 				if (c is MonoBehaviour b)
 					received |= EngineHost.Call(b, methodName, value);
-			if (!received)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			return received;
 		}
 
 		internal GameObject Copy(Transform parent, Dictionary<Object, Object> map)
