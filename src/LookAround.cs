@@ -8,7 +8,7 @@ public class LookAround : MonoBehaviour {
 	
 	private bool m_GyroAvailable = false;
 	private Gyroscope m_Gyro;
-	private Quaternion m_RotFix;
+	private Quaternion m_RotFix = Quaternion.identity;
 	
 	void Start () 
 	{
@@ -61,7 +61,7 @@ public class LookAround : MonoBehaviour {
 	{
 		if (m_GyroAvailable)
 		{	
-			// For orientations other than these two, m_RotFix keeps its default all-zero value.
+			// For orientations other than these two, m_RotFix stays the identity.
 			Quaternion quat = m_Gyro.attitude * m_RotFix;
 			transform.localRotation = quat;
 		}

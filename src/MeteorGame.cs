@@ -108,6 +108,7 @@ public class MeteorGame : MonoBehaviour
 						m_HelpText.Show("This asteroid is too big to shoot!\n" +
 							"Dodge it by swiping left or right.", 1.5f);
 						m_ActionRequired = Action.Roll;
+						m_ActionPerformed = Action.None;
 					}
 					m_FirstBigSpawn = false;
 				}

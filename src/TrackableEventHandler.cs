@@ -74,12 +74,12 @@ public class TrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 		}
 		else
 		{
-			// Lose tracking if we were tracking
+			// Lose tracking if we were tracking, after a delay (LateUpdate)
 			if (m_Tracking)
 			{
-				// The guard stops repeated non-tracked statuses from logging ARTargetLost more
-				// than once.
-				OnTrackingLost();
+				// The guard stops non-tracked statuses after the loss from starting another
+				// delayed loss.
+				m_TimeFound = Time.realtimeSinceStartup;
 			}
 		}
 	} // End OnTrackableStateChanged

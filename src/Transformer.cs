@@ -104,8 +104,8 @@ public class Transformer : MonoBehaviour
 		if (m_WaitForAnimEnd && !animation.isPlaying)
 		{
 			// Polled every frame; an animation that loops never reports an end.
+			m_WaitForAnimEnd = false;
 			AnimEndCallback();
-			m_WaitForAnimEnd = true;
 		}
 		
 		// Show help text after inactivity
@@ -130,7 +130,7 @@ public class Transformer : MonoBehaviour
 	
 	#region Helper Functions
 	
-	// Determines what happens at the end of an animation. Called once per cycle of update loop.
+	// Determines what happens at the end of an animation. Called once each time an animation ends.
 	private void AnimEndCallback()
 	{
 		switch (m_State)

@@ -32,7 +32,8 @@ public class JobTests
 		Assert.Contains("time scale 0.2,", play.Run("click Instructions", "target found", "look"));
 		Assert.Equal(Vector3.zero, play.Scene.m_Root.transform.position);
 		Assert.Contains("time scale 1,", play.Run("wait 0.5", "look"));
-		string look = play.Run("target lost", "look");
+		Assert.Contains("time scale 1,", play.Run("target lost", "wait 0.1", "look"));	// a brief drop is no loss
+		string look = play.Run("target found", "target lost", "wait 0.6", "look");
 		Assert.Contains("time scale 0,", look);
 		Assert.Contains("text PausedText: Paused", look);
 		Assert.Equal(1000000, play.Scene.m_Root.transform.position.x);
@@ -158,6 +159,11 @@ public class JobTests
 		play.Run("wait 0.1");
 		Assert.Equal(before.y + 1, camera.position.y, 4);	// RemoteTransform: height only
 		Assert.Equal(before.x, camera.position.x, 4);
+		
+		// Held the other way round, the gyro alone turns the camera
+		play = new Play(RuntimePlatform.Android, ScreenOrientation.LandscapeRight);
+		play.Run("tilt 0 0.6 0 0.8");
+		Assert.Equal(0.6f, play.Scene.m_Camera.transform.localRotation.y, 4);
 	}
 	
 	[Fact]

@@ -15,11 +15,12 @@ public class Play
 	private Commands m_Commands;
 	private StringWriter m_Output = new StringWriter();
 	
-	public Play(RuntimePlatform platform = RuntimePlatform.WindowsEditor)
+	public Play(RuntimePlatform platform = RuntimePlatform.WindowsEditor, ScreenOrientation orientation = ScreenOrientation.LandscapeLeft)
 	{
 		Console.SetOut(m_Output);
 		// A new launch: the game's statics start again
 		typeof(MeteorGame).GetField("m_FirstPlay", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		Screen.orientation = orientation;
 		Scene = new Scene(platform);
 		m_Commands = new Commands(Scene);
 	}

@@ -25,7 +25,7 @@ public class RuleTests
 		Assert.Equal(0.2f, Time.timeScale);
 		flow.RequestPause(play.Scene.m_Garage, false);
 		play.Run("wait 0.02");
-		Assert.Contains("time scale 0, volume 0", play.Run("target lost", "look"));
+		Assert.Contains("time scale 0, volume 0", play.Run("target lost", "wait 0.6", "look"));
 		flow.RequestUnPause(play.Scene.m_Garage);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("text PausedText: Paused", play.Run("look"));

@@ -88,13 +88,14 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
 	public static class Screen
 	{
 		public static int width { get { return 800; } }
 		public static int height { get { return 480; } }
-		public static ScreenOrientation orientation { get { return ScreenOrientation.LandscapeLeft; } }
+		/// The device's orientation, as the host holds it.
+		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 	}
 
 	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
