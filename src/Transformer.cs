@@ -110,9 +110,9 @@ public class Transformer : MonoBehaviour
 		
 		// Show help text after inactivity
 		if(m_State == State.Landed &&
-			GameFlow.instance.CurrentState().ID == 2)
+			GameFlow.instance.CurrentState().ID == (int)GameFlow.State.InGarage)
 		{
-			// Counts only while landed in flow state 2. The timer resets after each hint and on
+			// Counts only while landed in the garage. The timer resets after each hint and on
 			// entering Landed, so the hint repeats every 10 s.
 			m_DoNothingTimer += Time.deltaTime;
 			
