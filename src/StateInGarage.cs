@@ -68,6 +68,6 @@ public class StateInGarage : StateGameFlow
 			return (int)GameFlow.State.Menu;
 		}
 		
-		return base.OnGameEvent(gameEvent);;
+		return base.OnGameEvent(gameEvent);
 	}
 }

@@ -47,6 +47,6 @@ public class StateMenu : StateGameFlow
 		if (gameEvent == GameFlow.GameEvent.HideMenu)
 			return (int)GameFlow.State.InGarage;
 		
-		return base.OnGameEvent(gameEvent);;
+		return base.OnGameEvent(gameEvent);
 	}
 }
