@@ -11,9 +11,9 @@ public class GameFlow : StateMachine
 	public GameObject m_PausedText;
 	
 	/// The last received game event
-	private GameFlow.GameEvent m_LastGameEvent = GameFlow.GameEvent.None;
+	private GameEvent m_LastGameEvent = GameEvent.None;
 	
-	public GameFlow.GameEvent lastGameEvent { get { return m_LastGameEvent; } }
+	public GameEvent lastGameEvent { get { return m_LastGameEvent; } }
 	
 	/// Struct to hold pause requests info
 	public struct PauseRequest {
@@ -28,7 +28,7 @@ public class GameFlow : StateMachine
 	
 	/// All the current pause requests mapping script that made request
 	/// to pause request info
-	private Dictionary<Object, GameFlow.PauseRequest> m_PauseRequests;
+	private Dictionary<Object, PauseRequest> m_PauseRequests;
 	
 	/// Whether an AR target has been acquired or not
 	private bool m_ARTargetAcquired = false;
@@ -198,7 +198,7 @@ public class GameFlow : StateMachine
 			m_PauseRequests.Remove(requester);
 		}
 		
-		m_PauseRequests.Add(requester, new GameFlow.PauseRequest(immediate, showText, audioVolume));
+		m_PauseRequests.Add(requester, new PauseRequest(immediate, showText, audioVolume));
 		
 		// Non-immediate requests leave time running here. FixedUpdate then slows it down.
 		if (immediate)
