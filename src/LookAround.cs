@@ -62,8 +62,7 @@ public class LookAround : MonoBehaviour {
 		if (m_GyroAvailable)
 		{	
 			// For orientations other than these two, m_RotFix stays the identity.
-			Quaternion quat = m_Gyro.attitude * m_RotFix;
-			transform.localRotation = quat;
+			transform.localRotation = m_Gyro.attitude * m_RotFix;
 		}
 	}
 }

@@ -19,8 +19,7 @@ public class Missile : MonoBehaviour
 		// Homing logic
 		if (m_Target)
 		{
-			Vector3 vTargetDir = m_Target.transform.position;
-			Quaternion qTargetDir = Quaternion.LookRotation(vTargetDir - this.transform.position);
+			Quaternion qTargetDir = Quaternion.LookRotation(m_Target.transform.position - this.transform.position);
 			// At 60 fps the factor is about 0.17, so each frame turns a sixth of the remaining
 			// angle toward the target.
 			this.transform.rotation = Quaternion.Slerp(

@@ -379,7 +379,7 @@ public class Transformer : MonoBehaviour
 	public void ChangeState(State newState)
 	{
 		// Fall back to landed for out-of-range states
-		if ((int)newState > (int)State.Landing)
+		if (newState > State.Landing)
 		{
 			newState = State.Landed;
 		}
