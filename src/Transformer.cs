@@ -350,8 +350,8 @@ public class Transformer : MonoBehaviour
     // Enable or disable flight particles.
 	private void SetFlyEffects(bool enabled)
 	{
-		ParticleEmitter[] rendererComponents = m_EffectsFly.GetComponentsInChildren<ParticleEmitter>();
-		foreach (ParticleEmitter component in rendererComponents)
+		ParticleEmitter[] emitterComponents = m_EffectsFly.GetComponentsInChildren<ParticleEmitter>();
+		foreach (ParticleEmitter component in emitterComponents)
 		{
 			component.emit = enabled;
 		}
@@ -360,8 +360,8 @@ public class Transformer : MonoBehaviour
 	// Enable or disable hover particles.
 	private void SetHoverEffects(bool enabled)
 	{
-		ParticleEmitter[] rendererComponents = m_EffectsHover.GetComponentsInChildren<ParticleEmitter>();
-		foreach (ParticleEmitter component in rendererComponents)
+		ParticleEmitter[] emitterComponents = m_EffectsHover.GetComponentsInChildren<ParticleEmitter>();
+		foreach (ParticleEmitter component in emitterComponents)
 		{
 			component.emit = enabled;
 		}
