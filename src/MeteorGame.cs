@@ -288,7 +288,7 @@ public class MeteorGame : MonoBehaviour
 		}
 	
 		// Update UI
-		m_ScoreText.text = string.Empty + m_Score;
+		m_ScoreText.text = m_Score.ToString();
 	}
 	
 	public int GetScore()

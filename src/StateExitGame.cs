@@ -26,12 +26,12 @@ public class StateExitGame : StateGameFlow
 		}
 		if (m_ResultText)
 		{
-			m_ResultText.GetComponent<TextMesh>().text = string.Empty + score;
+			m_ResultText.GetComponent<TextMesh>().text = score.ToString();
 			m_ResultText.SetActiveRecursively(true);
 		}
 		if (m_HighScoreText)
 		{
-			m_HighScoreText.text = string.Empty + m.highScore;
+			m_HighScoreText.text = m.highScore.ToString();
 		}
 		if (m_Garage)
 		{
